@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using System.Runtime.CompilerServices; 
 using Newtonsoft.Json;
 
 /// <summary>
